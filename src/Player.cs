@@ -50,7 +50,7 @@ public class Player : MonoBehaviour
                 pickedStone.SetActive(true);
                 // Reparenting out of the hand before the impulse keeps the thrown stone from
                 // following the hand.
-                pickedStone.transform.parent = branches;
+                pickedStone.transform.parent = stones;
                 LeftHand.gameObject.SetActive(false);
                 left = false;
                 // Impulse of 5 units along the player's facing; the object was activated first
