@@ -68,6 +68,7 @@ public class Scene
         {
             item.SendMessage("Start");
         }
+        // A new game starts with no key held.
         Input.SetKeys(new KeyCode[0]);
     }
 
