@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Trunk : MonoBehaviour
 {
-    private int threhold ;
+    private int heat ;
     private float losingTimer;
     // Start is called before the first frame update
     void Start()
@@ -20,28 +20,28 @@ public class Trunk : MonoBehaviour
        if(losingTimer>0.2)
         {
             losingTimer = 0;
-            // Decay stops at zero or below, so threhold can go as low as -19 but never lower.
-            if(threhold>0)
+            // Decay stops at zero or below, so heat can go as low as -19 but never lower.
+            if(heat>0)
             {
-                threhold -= 20;
+                heat -= 20;
             }
         }
  
         // Above 100 the first child and its first child are shown and Fire is marked firing each
         // frame.
-        if (threhold>100)
+        if (heat>100)
         {
             transform.GetChild(0).gameObject.SetActive(true);
             transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
             transform.GetChild(0).GetComponent<Fire>().firing = true;
         }
-        print(threhold);
+        print(heat);
         
     }
     public bool add(int number)
     {
-        threhold +=number;
-        if (threhold > 100)
+        heat +=number;
+        if (heat > 100)
         {
             return true;
         }
