@@ -51,7 +51,7 @@ public class Player : MonoBehaviour
                 // Reparenting out of the hand before the impulse keeps the thrown stone from
                 // following the hand.
                 pickedStone.transform.parent = stones;
-                LeftHand.gameObject.SetActive(false);
+                LeftHand.SetActive(false);
                 left = false;
                 // Impulse of 5 units along the player's facing; the object was activated first
                 // because an inactive Rigidbody ignores forces.
@@ -64,7 +64,7 @@ public class Player : MonoBehaviour
             {
                 pickedWood.SetActive(true);
                 pickedWood.transform.parent = branches;
-                RightHand.gameObject.SetActive(false);
+                RightHand.SetActive(false);
                 right = false;
                 pickedWood.GetComponent<Rigidbody>().AddForce(transform.forward*5,ForceMode.Impulse);
                 // Throwing the stick frees the right hand, so the axe, hidden on pickup, is shown

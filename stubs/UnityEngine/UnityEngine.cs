@@ -60,7 +60,6 @@ namespace UnityEngine
         public string name, tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject => this;
         readonly List<Component> components = new List<Component>();
 
         public GameObject(string name)
